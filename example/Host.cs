@@ -30,6 +30,15 @@ public static class Host {
 		return UnityEngine.Object.FindObjectsOfType<Component> ().Where (c => c.name == objectName && c.GetType ().Name == componentName).ToArray ();
 	}
 
+	/// <summary>The parts named from words[1] on, where an object's name may hold spaces; the next word is returned in at.</summary>
+	static Component[] Parts (string[] words, out int at) {
+		for (at = 2; at < words.Length - 1; at++) {
+			Component[] found = Parts (string.Join (" ", words, 1, at - 1), words[at]);
+			if (found.Length > 0) return found;
+		}
+		return new Component[0];
+	}
+
 	static string Show (object value) {
 		if (value is string text) return text;
 		if (value is System.Collections.IEnumerable list) return "[" + string.Join (", ", list.Cast<object> ()) + "]";
@@ -54,9 +63,10 @@ public static class Host {
 			Input.SetButton (words[1], false);
 			return "";
 		case "axis":
-			Input.SetAxis (words[1] + (words.Length > 3 ? " " + words[2] : ""), Number (words[words.Length - 1]));
+			string axis = string.Join (" ", words, 1, words.Length - 2);
+			Input.SetAxis (axis, Number (words[words.Length - 1]));
 			Wait (FrameTime);
-			Input.SetAxis (words[1] + (words.Length > 3 ? " " + words[2] : ""), 0);
+			Input.SetAxis (axis, 0);
 			return "";
 		case "wait":
 			Wait (Number (words[1]));
@@ -68,17 +78,18 @@ public static class Host {
 			UnityEngine.Camera.main.transform.LookAt (Point (words, 1));
 			return "";
 		case "call":
-			foreach (Component c in Parts (words[1], words[2])) {
-				MethodInfo m = c.GetType ().GetMethod (words[3], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				m.Invoke (c, words.Length > 4 ? new object[] { words[4] } : null);
+			foreach (Component c in Parts (words, out int call)) {
+				MethodInfo m = c.GetType ().GetMethod (words[call + 1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				m.Invoke (c, words.Length > call + 2 ? new object[] { words[call + 2] } : null);
 			}
 			return "";
 		case "get":
-			return string.Join ("\n", Parts (words[1], words[2]).Select (c => {
+			string member = words[words.Length - 1];
+			return string.Join ("\n", Parts (words, out int _).Select (c => {
 				Type t = c.GetType ();
-				object value = t.GetField (words[3], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue (c)
-					?? t.GetProperty (words[3])?.GetValue (c);
-				return Path (c.transform) + " " + c.transform.position + " " + words[3] + " = " + Show (value);
+				object value = t.GetField (member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue (c)
+					?? t.GetProperty (member)?.GetValue (c);
+				return Path (c.transform) + " " + c.transform.position + " " + member + " = " + Show (value);
 			}));
 		default:
 			return "Unknown step: " + line;

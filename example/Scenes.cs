@@ -306,7 +306,9 @@ public static class Scenes {
 		flash.intensity = 0;
 		AudioSource bulb = cam.AddComponent<AudioSource> ();
 		bulb.clip = shutter;
-		cam.AddComponent<MouseLook> ().sensitivityX = 0;
+		MouseLook look = cam.AddComponent<MouseLook> ();
+		look.sensitivityX = 0;
+		look.sensitivityY = 10;
 		GameObject walkmanObject = Make ("Walkman", player);
 		walkmanObject.AddComponent<AudioSource> ();
 		walkman player_walkman = walkmanObject.AddComponent<walkman> ();
@@ -356,7 +358,9 @@ public static class Scenes {
 		shots.bulbTime = 0.5f;
 		shots.screenshotText = shotText;
 		player.AddComponent<inGameSettings> ().slider = slider;
-		player.AddComponent<MouseLook> ().sensitivityY = 0;
+		look = player.AddComponent<MouseLook> ();
+		look.sensitivityX = 10;
+		look.sensitivityY = 0;
 		player.AddComponent<HideCursor> ();
 	}
 

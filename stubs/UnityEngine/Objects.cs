@@ -22,6 +22,7 @@ namespace UnityEngine {
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 		public override bool Equals (object other) { return (other is null || other is Object) && this == (Object)other; }
 		public override int GetHashCode () { return base.GetHashCode (); }
+		public override string ToString () { return name + " (" + GetType ().FullName + ")"; }
 		internal Object Clone () { Object copy = (Object)MemberwiseClone (); copy.name = name + "(Clone)"; return copy; }
 
 		public static Object Instantiate (Object original) { return Engine.Copy (original); }
