@@ -112,7 +112,7 @@ public class Interactor : MonoBehaviour {
 
 			do {
 				//lerp the painting until it's in the right place
-				if (Vector3.Distance(paintingToFix.transform.eulerAngles, normalVector) > 0.01f) {
+				if (Mathf.Abs(Mathf.DeltaAngle(paintingToFix.transform.eulerAngles.z, normalVector.z)) > 0.01f) {
 					// With t = deltaTime, each frame closes about 1/60 of the remaining angle at
 					// 60 fps. The tilt slows as it nears level, then snaps once within 0.01.
 					currentAngle = Mathf.LerpAngle(currentAngle, normalVector.z, Time.deltaTime);

@@ -177,6 +177,11 @@ namespace UnityEngine {
 		public static float Clamp01 (float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
 		public static float Repeat (float t, float length) { return Math.Clamp (t - (float)Math.Floor (t / length) * length, 0f, length); }
 		public static float PingPong (float t, float length) { t = Repeat (t, length * 2f); return length - Math.Abs (t - length); }
+		public static float Abs (float f) { return Math.Abs (f); }
+		public static float DeltaAngle (float current, float target) {
+			float delta = Repeat (target - current, 360f);
+			return delta > 180f ? delta - 360f : delta;
+		}
 		public static float LerpAngle (float a, float b, float t) {
 			float delta = Repeat (b - a, 360f);
 			if (delta > 180f) delta -= 360f;
