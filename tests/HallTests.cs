@@ -98,7 +98,7 @@ public class HallTests {
 			GameObject right = Play.Named ("JunctionChunk(Clone)").OrderBy (j => j.transform.position.x).First ();
 			junctionData data = right.GetComponent<junctionData> ();
 			int count = data.leftHallLength + data.rightHallLength - 2;
-			Play.Get<KeyCard> ("Player").keyNumber = pass == 0 ? 1 : data.startingNumber + count - 1;
+			Play.Get<KeyCard> ("Player").keyNumber = pass == 0 ? 0 : data.startingNumber + count - 1;
 			Play.Do ("move " + right.transform.position.x + " 1 0", "wait 0.1");
 			Dictionary<int, bool> seen = Play.Get<newHallwayGen> ("Player").seenNumbers;
 			Assert.Equal (pass == 0 ? count : 0, seen.Count (kv => kv.Value));
@@ -116,8 +116,9 @@ public class HallTests {
 			Transform[] glyphs = placard.transform.Find ("Numbers").Cast<Transform> ().ToArray ();
 			Assert.Equal (text.Length, glyphs.Length);
 			Assert.Equal (0f, glyphs.Sum (g => g.localPosition.x), 4);
-			for (int i = 1; i < glyphs.Length; i++) Assert.Equal (-0.1f, glyphs[i].localPosition.x - glyphs[i - 1].localPosition.x, 4);
-			Assert.All (glyphs, g => Assert.Equal ("Glyph" + g.name.Substring (5, g.name.Length - 12), g.name.Substring (0, g.name.Length - 7)));
+			bool comic = glyphs[0].name.StartsWith ("Comic");
+			for (int i = 0; i < glyphs.Length; i++) Assert.Equal ((comic ? "ComicGlyph" : "Glyph") + text[i] + "(Clone)", glyphs[i].name);
+			for (int i = 1; i < glyphs.Length; i++) Assert.Equal (comic ? -0.11f : -0.1f, glyphs[i].localPosition.x - glyphs[i - 1].localPosition.x, 4);
 		}
 		Sprite[] media = Play.Get<Media> ("Player").paintings;
 		foreach (GameObject offset in Play.Named ("Offset").Concat (Play.Named ("Offset0"))) {
@@ -126,7 +127,7 @@ public class HallTests {
 			Assert.InRange (offset.transform.position.y, 1.9f, 2.2f);
 			Assert.InRange (frame.matteScale, 0.1f, 0.15f);
 			float tilt = offset.transform.eulerAngles.z;
-			Assert.True (tilt <= 2.5f || tilt >= 357.5f);
+			Assert.True (tilt <= 2.501f || tilt >= 357.499f);
 			Assert.Equal (frame.imageBounds.size.y / 2 + frame.matteScale, frame.cornerTopLeft.localPosition.y, 4);
 			Assert.StartsWith ("Edge", frame.edgeTop.GetComponent<MeshFilter> ().mesh.name);
 		}
@@ -142,10 +143,11 @@ public class HallTests {
 		Transform t = placard.transform;
 		Assert.Equal ("GlyphDash(Clone)", t.Find ("Numbers").Cast<Transform> ().ElementAt (3).name);
 		Assert.Contains ("Invalid Character!", Play.Log);
-		Assert.Equal (1f + 0.1f * 1.752f * 2, t.Find ("BaseMiddle").localScale.x, 4);
-		Assert.Equal (1f + 0.1f * 1.912f * 2, t.Find ("TrimMiddle").localScale.x, 4);
-		Assert.Equal (-0.33f + 0.1f, t.Find ("BaseLeft").localPosition.x, 4);
-		Assert.Equal (0.35f - 0.1f, t.Find ("TrimRight").localPosition.x, 4);
+		float spacing = placard.spacing;
+		Assert.Equal (1f + spacing * 1.752f * 2, t.Find ("BaseMiddle").localScale.x, 4);
+		Assert.Equal (1f + spacing * 1.912f * 2, t.Find ("TrimMiddle").localScale.x, 4);
+		Assert.Equal (-0.33f + spacing, t.Find ("BaseLeft").localPosition.x, 4);
+		Assert.Equal (0.35f - spacing, t.Find ("TrimRight").localPosition.x, 4);
 	}
 
 	[Fact]

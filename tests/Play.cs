@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -19,6 +20,7 @@ public static class Play {
 		Environment.SetEnvironmentVariable ("XDG_DATA_HOME", null);
 		Environment.SetEnvironmentVariable ("XDG_CONFIG_HOME", null);
 		Engine.OnLog = Log.Add;
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 	}
 
 	public static void Load (string scene) {
@@ -28,6 +30,7 @@ public static class Play {
 	}
 
 	public static void Do (params string[] steps) {
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		foreach (string step in steps) Host.Step (step);
 	}
 

@@ -57,7 +57,7 @@ public class RoomTests {
 			Transform painting = Play.Named ("Offset0").Select (p => p.transform).Where (p => p.position.x < -2).OrderByDescending (p => p.position.x).First ();
 			float yaw = painting.eulerAngles.y;
 			painting.eulerAngles = new Vector3 (0, yaw, tilt);
-			Play.Do ("move " + painting.position.x + " 1 -1", "look " + painting.position.x + " " + painting.position.y + " -2", "press Interact");
+			Play.Do ("move " + painting.position.x + " 1 " + (painting.position.z + 0.6f), "look " + painting.position.x + " " + painting.position.y + " " + painting.position.z, "press Interact");
 			Assert.Equal (tilt != 0, painting.GetComponent<AudioSource> ().isPlaying);
 			Play.Do ("wait 1");
 			if (tilt != 0) Assert.InRange (Mathf.Abs (Mathf.DeltaAngle (0, painting.eulerAngles.z)), 0.1f, 1.9f);
