@@ -15,7 +15,7 @@ public class TitleTests {
 			Assert.Equal (-4f * i, chunks[i].transform.position.z);
 		}
 		int[] numbers = chunks.Where (c => c.name == "DoorChunk(Clone)").SelectMany (Play.Numbers).Select (int.Parse).ToArray ();
-		for (int i = 1; i < numbers.Length; i++) Assert.Equal (numbers[i - 1] + 1, numbers[i]);
+		for (int i = 1; i < numbers.Length; i++) Assert.Equal (numbers[i - 1] >= 1000 ? 1 : numbers[i - 1] + 1, numbers[i]);
 		float cameraZ = Camera.main.transform.position.z;
 		Play.Do ("wait 2");
 		Assert.Equal (-4f, Camera.main.transform.position.z - cameraZ, 1);
