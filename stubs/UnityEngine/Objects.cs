@@ -130,8 +130,6 @@ namespace UnityEngine {
 			get { return parentTransform is null ? localScl : Vector3.Scale (parentTransform.lossyScale, localScl); }
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-
 		public Vector3 TransformPoint (Vector3 p) {
 			Vector3 inParent = localPos + localRot * Vector3.Scale (localScl, p);
 			return parentTransform is null ? inParent : parentTransform.TransformPoint (inParent);
@@ -187,8 +185,7 @@ namespace UnityEngine {
 
 		public void LookAt (Vector3 worldPosition) { rotation = Quaternion.LookRotation (worldPosition - position, Vector3.up); }
 
-		public void Translate (Vector3 translation, Space relativeTo) {
-			position += relativeTo == Space.World ? translation : rotation * translation;
-		}
+		/// <summary>Moves it by the translation in world space.</summary>
+		public void Translate (Vector3 translation, Space relativeTo) { position += translation; }
 	}
 }

@@ -64,11 +64,9 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool loop;
 		/// <summary>Seconds into the clip; advances while playing.</summary>
 		public float time;
 		public bool isPlaying;
-		public AudioClip lastOneShot;
 
 		public void Play () {
 			if (isPlaying) time = 0;
@@ -82,15 +80,13 @@ namespace UnityEngine {
 			playing.Remove (this);
 		}
 
-		public void PlayOneShot (AudioClip clip, float volumeScale) { lastOneShot = clip; }
+		public void PlayOneShot (AudioClip clip, float volumeScale) { }
 
 		internal static void Advance (float dt) {
 			foreach (AudioSource s in playing.ToArray ()) {
 				if (s.destroyed || !s.isPlaying) { playing.Remove (s); continue; }
 				s.time += dt * s.pitch;
-				if (s.time >= s.clip.length) {
-					if (s.loop) s.time -= s.clip.length; else s.Stop ();
-				}
+				if (s.time >= s.clip.length) s.Stop ();
 			}
 		}
 	}

@@ -78,7 +78,7 @@ namespace UnityEngine {
 			Vector3 dir = direction.normalized;
 			foreach (BoxCollider box in Boxes ())
 				if (box.Hit (origin, dir, out float d) && d <= maxDistance)
-					hits.Add (new RaycastHit { collider = box, distance = d, point = origin + dir * d });
+					hits.Add (new RaycastHit { collider = box, distance = d });
 			return hits.ToArray ();
 		}
 
@@ -95,7 +95,7 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Behaviour {
-		public float fieldOfView = 60f;
+		const float fieldOfView = 60f;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main {
