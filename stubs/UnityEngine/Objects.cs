@@ -161,7 +161,7 @@ namespace UnityEngine {
 				Vector3 p = newParent is null ? Vector3.one : newParent.lossyScale;
 				localScl = new Vector3 (scale.x / p.x, scale.y / p.y, scale.z / p.z);
 			}
-			if (newParent is not null && newParent.gameObject.isAsset != gameObject.isAsset) Engine.SetAsset (gameObject, newParent.gameObject.isAsset);
+			if (newParent is not null && newParent.gameObject.isAsset) Engine.MarkAsset (gameObject);
 		}
 
 		public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
