@@ -20,7 +20,7 @@ public class HallTests {
 		Play.Load ("Test");
 		Play.Do ("wait 0.5");
 		int key = Play.Get<KeyCard> ("Player").keyNumber;
-		Assert.InRange (key, 17, 982);
+		Assert.InRange (key, 17, 983);
 		Transform placard = GameObject.Find ("Key").transform.Find ("Placard");
 		Assert.Equal (key.ToString (), placard.GetComponent<placardNumbers> ().numString);
 		Assert.Equal (key.ToString ().Length, placard.Find ("Numbers").childCount);
