@@ -131,6 +131,21 @@ public class HallTests {
 			Assert.Equal (frame.imageBounds.size.y / 2 + frame.matteScale, frame.cornerTopLeft.localPosition.y, 4);
 			Assert.StartsWith ("Edge", frame.edgeTop.GetComponent<MeshFilter> ().mesh.name);
 		}
+		frameMaker one = Play.Named ("Offset")[0].GetComponent<frameMaker> ();
+		int tilted = 0, wideMattes = 0;
+		HashSet<string> styles = new HashSet<string> ();
+		for (int i = 0; i < 2000; i++) {
+			one.transform.position = new Vector3 (0, 2.7f, 0);
+			one.transform.eulerAngles = Vector3.zero;
+			one.StaggerPainting ();
+			if (one.transform.eulerAngles.z != 0) tilted++;
+			if (one.matteScale > 0.15f) wideMattes++;
+			Assert.True (one.transform.position.y >= 2.4f || one.matteScale <= 0.15f);
+			styles.Add (one.edgeTop.GetComponent<MeshFilter> ().mesh.name);
+		}
+		Assert.InRange (tilted, 300, 500);
+		Assert.InRange (wideMattes, 1, 1999);
+		Assert.Equal (4, styles.Count);
 	}
 
 	[Fact]

@@ -143,6 +143,7 @@ public class RoomTests {
 		for (float last = sound.time, i = 0; i < 90; i++, last = sound.time) {
 			Play.Do ("wait 0.0166");
 			if (sound.isPlaying && sound.time < last) chirps++;
+			if (i == 45) Assert.Equal (8, chirps);
 		}
 		Assert.Equal (8, chirps);
 		Assert.Contains (sound.clip, comp.GetComponent<MacSound> ().mySounds);
