@@ -44,12 +44,7 @@ namespace UnityEngine {
 
 	public static class Physics {
 		static List<BoxCollider> Boxes () {
-			List<BoxCollider> boxes = new List<BoxCollider> ();
-			foreach (GameObject go in Engine.objects) {
-				if (go.destroyed || !go.activeInHierarchy) continue;
-				foreach (Component c in go.components) if (c is BoxCollider box && box.enabled) boxes.Add (box);
-			}
-			return boxes;
+			return new List<BoxCollider> ((BoxCollider[])Engine.FindAll (typeof (BoxCollider))).FindAll (box => box.enabled);
 		}
 
 		/// <summary>OnTriggerStay to both objects of every overlapping pair of which one is a trigger.</summary>
@@ -70,7 +65,7 @@ namespace UnityEngine {
 		static void Tell (Collider to, Collider other) {
 			if (to.destroyed) return;
 			foreach (Component c in to.gameObject.components.ToArray ())
-				if (c is MonoBehaviour m && m.enabled && m.awoken && to.gameObject.activeInHierarchy) Engine.Send (m, "OnTriggerStay", other);
+				if (c is MonoBehaviour m && m.awoken && Engine.Alive (m)) Engine.Send (m, "OnTriggerStay", other);
 		}
 
 		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float maxDistance) {
