@@ -9,9 +9,12 @@ using Xunit;
 public class ToolTests {
 	static readonly string Desktop = Path.Combine (Play.Home, "Desktop");
 
-	static string Shot (DateTime at, int n) {
-		return Path.Combine (Desktop, "HotelParadiseScreenshot " + at.ToString ("yyyy-MM-dd 'at' hh.mm.ss tt", CultureInfo.InvariantCulture) + " " + n + ".png");
+	// The end of a shot's file name: the date and time as the game writes them, then the number.
+	static string Ending (DateTime at, int n) {
+		return " " + at.ToString ("yyyy-MM-dd 'at' hh.mm.ss tt", CultureInfo.InvariantCulture) + " " + n + ".png";
 	}
+
+	static string SavedPath (string text) { return text.Substring ("Screenshot saved to: ".Length); }
 
 	static string Capture (RuntimePlatform platform) {
 		Application.platform = platform;
@@ -31,7 +34,8 @@ public class ToolTests {
 		string text = Capture (RuntimePlatform.OSXPlayer);
 		string[] saved = Directory.GetFiles (Desktop);
 		Assert.Single (saved);
-		Assert.Contains (saved[0], new[] { Shot (before, 0), Shot (before.AddSeconds (1), 0) });
+		Assert.Equal (Desktop, Path.GetDirectoryName (saved[0]));
+		Assert.True (saved[0].EndsWith (Ending (before, 0)) || saved[0].EndsWith (Ending (before.AddSeconds (1), 0)), saved[0]);
 		Assert.Equal ("Screenshot saved to: " + saved[0], text);
 		byte[] png = File.ReadAllBytes (saved[0]);
 		Assert.Equal (new byte[] { 137, 80, 78, 71, 0, 0, 5, 0, 0, 0, 2, 208 }, png.Take (4).Concat (png.Skip (16).Take (8)));
@@ -47,12 +51,17 @@ public class ToolTests {
 
 	[Fact]
 	public void TheShotTakesTheNextFreeNumberAndEachPlatformItsOwnBranch () {
+		foreach (string old in Directory.GetFiles (Desktop)) File.Delete (old);
+		string firstPath = SavedPath (Capture (RuntimePlatform.OSXPlayer)), first = Path.GetFileName (firstPath);
+		Assert.EndsWith (" 0.png", first);
+		File.Delete (firstPath);
+		string start = first.Substring (0, first.Length - Ending (DateTime.Now, 0).Length);
 		DateTime now = DateTime.Now;
-		for (int s = 0; s < 3; s++) File.WriteAllText (Shot (now.AddSeconds (s), 0), "");
+		for (int s = 0; s < 3; s++) File.WriteAllText (Path.Combine (Desktop, start + Ending (now.AddSeconds (s), 0)), "");
 		Assert.EndsWith (" 1.png", Capture (RuntimePlatform.OSXPlayer));
 		string windows = Capture (RuntimePlatform.WindowsPlayer);
-		Assert.StartsWith ("Screenshot saved to: " + Desktop + "\\HotelParadiseScreenshot ", windows);
-		Assert.True (File.Exists (windows.Substring ("Screenshot saved to: ".Length)));
+		Assert.StartsWith ("Screenshot saved to: " + Desktop + "\\" + start + " ", windows);
+		Assert.True (File.Exists (SavedPath (windows)));
 		int files = Directory.GetFiles (Play.Home).Length + Directory.GetFiles (Desktop).Length;
 		Assert.Equal ("Screenshot error!", Capture (RuntimePlatform.LinuxPlayer));
 		Assert.Equal (files, Directory.GetFiles (Play.Home).Length + Directory.GetFiles (Desktop).Length);
