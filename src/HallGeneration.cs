@@ -228,7 +228,9 @@ public class HallGeneration : MonoBehaviour {
 				
 				Debug.Log("Hit foreign object! It is named: " + hits[i].transform.name);
 				
-				foreach (Transform child in hits[i].transform.root) {
+				Transform crossedRoot = hits[i].transform.root;
+				for (int c = crossedRoot.childCount - 1; c >= 0; c--) {
+					Transform child = crossedRoot.GetChild (c);
 				
 					if (child.name == "JunctionBlock") {
 						child.name = "SavedJunction";
@@ -236,7 +238,7 @@ public class HallGeneration : MonoBehaviour {
 					}
 				
 				}
-				Destroy(hits[i].transform.root.gameObject);
+				Destroy(crossedRoot.gameObject);
 			}
 			
 			}

@@ -91,14 +91,14 @@ public class Interactor : MonoBehaviour {
 				if (hit.transform.tag == "Painting") { //if we click on a painting, we straighten it
 					//rotate our painting around and play a sound!
 					paintingToFix = hit.transform.gameObject;
-					StartCoroutine(RotatePainting());
+					StartCoroutine(RotatePainting(paintingToFix));
 				}
 				
 			}
 		}
 	}
 
-	IEnumerator RotatePainting () {
+	IEnumerator RotatePainting (GameObject paintingToFix) {
 		Vector3 aughVector = paintingToFix.transform.eulerAngles; //get the current euler angles;
 		Vector3 normalVector = new Vector3 (0, aughVector.y, 0);
 

@@ -17,7 +17,7 @@ public class escapeTheGame : MonoBehaviour {
 		// same rate.
 		if (darknessValue < 1 && Input.GetButton ("Escape")) {
 			darknessValue += ((1.0f / timeToExit) * Time.deltaTime);
-		} else if (darknessValue > 0) {
+		} else if (darknessValue > 0 && !Input.GetButton ("Escape")) {
 			darknessValue -= ((1.0f / timeToExit) * Time.deltaTime);
 		}
 

@@ -459,8 +459,8 @@ public class newHallwayGen : MonoBehaviour {
                 doorNumber++;
                 tempFab.transform.Find("DoorWall/Hinge/Door0/Placard").GetComponent<placardNumbers>().numString = doorNumber.ToString();
                 tempFab.transform.Find("DoorWall/Hinge/Door0/Placard").GetComponent<placardNumbers>().SetNumbers();
-                doorNumber++;
                 roomNumbers[doorNumber] = true;
+                doorNumber++;
             }
 
             skipDoor = !skipDoor;
@@ -520,8 +520,8 @@ public class newHallwayGen : MonoBehaviour {
                 doorNumber--;
                 tempFab.transform.Find("DoorWall/Hinge/Door0/Placard").GetComponent<placardNumbers>().numString = doorNumber.ToString();
                 tempFab.transform.Find("DoorWall/Hinge/Door0/Placard").GetComponent<placardNumbers>().SetNumbers();
-                doorNumber--;
                 roomNumbers[doorNumber] = true;
+                doorNumber--;
                 tempFab.transform.Find("Floor").transform.eulerAngles = new Vector3(0, 180, 0);
             }
 
@@ -624,8 +624,8 @@ public class newHallwayGen : MonoBehaviour {
                 doorNumber++;
                 tempFab.transform.Find("DoorWall/Hinge/Door0/Placard").GetComponent<placardNumbers>().numString = doorNumber.ToString();
                 tempFab.transform.Find("DoorWall/Hinge/Door0/Placard").GetComponent<placardNumbers>().SetNumbers();
-                doorNumber++;
                 roomNumbers[doorNumber] = true;
+                doorNumber++;
             }
 
             skipDoor = !skipDoor;

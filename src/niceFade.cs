@@ -33,7 +33,7 @@ public class niceFade : MonoBehaviour {
         {
             darknessValue += (1 / timeToExit) * Time.deltaTime;
         }
-        else if (darknessValue > 0)
+        else if (darknessValue > 0 && fadeToBlack == false)
         {
             // Without fadeToBlack, the screen clears to transparent, so the scene starts dark and
             // fades in.

@@ -25,6 +25,7 @@ public class soundControl : MonoBehaviour {
             // Adding the clip length keeps a replay from starting before the previous play has
             // finished.
             minWaitTime += myClip.length;
+            maxWaitTime = Mathf.Max(maxWaitTime, minWaitTime);
             
             
         }

@@ -51,19 +51,34 @@ public class RoomTests {
 
 	[Fact]
 	public void InteractStraightensACrookedPaintingEitherWayAndLeavesALevelOneAlone () {
+		string[] Click (Transform p, float away) { return new[] { "move " + p.position.x + " 1 " + (p.position.z + away), "look " + p.position.x + " " + p.position.y + " " + p.position.z, "press Interact" }; }
+		Transform painting = null;
+		float yaw = 0;
 		foreach (float tilt in new[] { 2f, -2f, 0f }) {
 			Play.Load ("Test");
 			Play.Do ("wait 0.1", "move 0 1 0", "wait 0.1");
-			Transform painting = Play.Named ("Offset0").Select (p => p.transform).Where (p => p.position.x < -2).OrderByDescending (p => p.position.x).First ();
-			float yaw = painting.eulerAngles.y;
+			painting = Play.Named ("Offset0").Select (p => p.transform).Where (p => p.position.x < -2).OrderByDescending (p => p.position.x).First ();
+			yaw = painting.eulerAngles.y;
 			painting.eulerAngles = new Vector3 (0, yaw, tilt);
-			Play.Do ("move " + painting.position.x + " 1 " + (painting.position.z + 0.6f), "look " + painting.position.x + " " + painting.position.y + " " + painting.position.z, "press Interact");
+			Play.Do (Click (painting, 0.6f));
 			Assert.Equal (tilt != 0, painting.GetComponent<AudioSource> ().isPlaying);
 			Play.Do ("wait 1");
 			if (tilt != 0) Assert.InRange (Mathf.Abs (Mathf.DeltaAngle (0, painting.eulerAngles.z)), 0.1f, 1.9f);
 			Play.Do ("wait 6");
 			Play.Near (new Vector3 (0, yaw, 0), painting.eulerAngles);
 		}
+		// The painting across the hall is clicked while the first still turns: each is straightened on its own.
+		Transform other = painting.parent.Find ("Offset");
+		float otherYaw = other.eulerAngles.y;
+		painting.eulerAngles = new Vector3 (0, yaw, 2);
+		other.eulerAngles = new Vector3 (0, otherYaw, -2);
+		Play.Do (Click (painting, 0.6f));
+		Play.Do ("wait 0.3");
+		Play.Do (Click (other, -0.6f));
+		Play.Do ("wait 8");
+		Play.Near (new Vector3 (0, yaw, 0), painting.eulerAngles);
+		Play.Near (new Vector3 (0, otherYaw, 0), other.eulerAngles);
+		Play.NoErrors ();
 	}
 
 	[Fact]

@@ -166,6 +166,7 @@ namespace UnityEngine {
 
 		public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
+		public Transform GetChild (int index) { return children[index]; }
 
 		public void DetachChildren () {
 			foreach (Transform child in children.ToArray ()) child.parent = null;
@@ -181,7 +182,8 @@ namespace UnityEngine {
 			return at;
 		}
 
-		public IEnumerator GetEnumerator () { return children.ToArray ().GetEnumerator (); }
+		/// <summary>Walks the children by index, as the engine does, so a child moved away meanwhile shifts the rest.</summary>
+		public IEnumerator GetEnumerator () { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 
 		public void LookAt (Vector3 worldPosition) { rotation = Quaternion.LookRotation (worldPosition - position, Vector3.up); }
 

@@ -177,6 +177,7 @@ namespace UnityEngine {
 		public static float Repeat (float t, float length) { return Math.Clamp (t - (float)Math.Floor (t / length) * length, 0f, length); }
 		public static float PingPong (float t, float length) { t = Repeat (t, length * 2f); return length - Math.Abs (t - length); }
 		public static float Abs (float f) { return Math.Abs (f); }
+		public static float Max (float a, float b) { return Math.Max (a, b); }
 		public static float DeltaAngle (float current, float target) {
 			float delta = Repeat (target - current, 360f);
 			return delta > 180f ? delta - 360f : delta;
