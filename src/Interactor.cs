@@ -58,16 +58,13 @@ public class Interactor : MonoBehaviour {
 				}
 
 				if (hit.transform.tag == "Door") {
-					AudioSource _audio = hit.transform.Find("Knocker").GetComponent<AudioSource>();
-					AudioClip _clip = doorKnocks[Random.Range(0, doorKnocks.Length)];
-					float _volume = Random.Range(0.8f, 1f);
-					float _pitch = Random.Range(0.95f, 1.15f);
+					AudioSource knocker = hit.transform.Find("Knocker").GetComponent<AudioSource>();
 
-					_audio.clip = _clip;
-					_audio.volume = _volume;
-					_audio.pitch = _pitch;
+					knocker.clip = doorKnocks[Random.Range(0, doorKnocks.Length)];
+					knocker.volume = Random.Range(0.8f, 1f);
+					knocker.pitch = Random.Range(0.95f, 1.15f);
 
-					_audio.Play();
+					knocker.Play();
 
 					// Doors need "Knocker" and "Sounds" children.
 					hit.transform.Find("Sounds").GetComponent<soundControl>().SomeonesHere();
@@ -84,8 +81,8 @@ public class Interactor : MonoBehaviour {
 				}
 				
 				if (hit.transform.tag == "Comp") {
-						((GameObject)hit.transform.parent.parent.gameObject).GetComponent<CompControl>().NextScreen();
-					((GameObject)hit.transform.parent.parent.gameObject).GetComponent<MacSound>().PlaySound();
+						hit.transform.parent.parent.gameObject.GetComponent<CompControl>().NextScreen();
+					hit.transform.parent.parent.gameObject.GetComponent<MacSound>().PlaySound();
 				}
 
 				if (hit.transform.tag == "Painting") { //if we click on a painting, we straighten it
@@ -99,14 +96,14 @@ public class Interactor : MonoBehaviour {
 	}
 
 	IEnumerator RotatePainting (GameObject paintingToFix) {
-		Vector3 aughVector = paintingToFix.transform.eulerAngles; //get the current euler angles;
-		Vector3 normalVector = new Vector3 (0, aughVector.y, 0);
+		Vector3 startVector = paintingToFix.transform.eulerAngles; //get the current euler angles;
+		Vector3 normalVector = new Vector3 (0, startVector.y, 0);
 
-		float currentAngle = aughVector.z;
+		float currentAngle = startVector.z;
 
 		bool areWeDoneHere = false;
 
-		if (aughVector != normalVector) { //if this is true, then the painting is crooked, and we need to fix it
+		if (startVector != normalVector) { //if this is true, then the painting is crooked, and we need to fix it
 
 			paintingToFix.GetComponent<AudioSource>().Play(); //playing this audio will loop!
 
@@ -116,7 +113,7 @@ public class Interactor : MonoBehaviour {
 					// With t = deltaTime, each frame closes about 1/60 of the remaining angle at
 					// 60 fps. The tilt slows as it nears level, then snaps once within 0.01.
 					currentAngle = Mathf.LerpAngle(currentAngle, normalVector.z, Time.deltaTime);
-					paintingToFix.transform.eulerAngles = new Vector3(0, aughVector.y, currentAngle);
+					paintingToFix.transform.eulerAngles = new Vector3(0, startVector.y, currentAngle);
 				} else {
 					paintingToFix.transform.eulerAngles = normalVector;
 					areWeDoneHere = true;
