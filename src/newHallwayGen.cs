@@ -72,7 +72,6 @@ public class newHallwayGen : MonoBehaviour {
     /// </summary>
     int FindSafeNumber(int doorCount)
     {
-        int hallSize = doorCount;
         int number;
         bool testForFalse = true;
         do
@@ -80,9 +79,9 @@ public class newHallwayGen : MonoBehaviour {
             // The upper bound is exclusive for the int overload, so number falls in 1 to
             // highestNumber - 1, the keys filled in Awake.
             number = Random.Range(1, highestNumber);
-            testForFalse = DoesThisRangeHaveFalse(number, hallSize);
-        } while (testForFalse && number + hallSize >= highestNumber - 7);
-        Debug.Log("Generated halls " + number + " to " + (number + hallSize - 1));
+            testForFalse = DoesThisRangeHaveFalse(number, doorCount);
+        } while (testForFalse && number + doorCount >= highestNumber - 7);
+        Debug.Log("Generated halls " + number + " to " + (number + doorCount - 1));
         return number;
     }
 
@@ -133,24 +132,24 @@ public class newHallwayGen : MonoBehaviour {
             int startingNumber = other.transform.gameObject.GetComponent<junctionData>().startingNumber;
 
             // Example: start 100, left 9, right 11 gives 117 as the largest number and 18 rooms.
-            int save = startingNumber + leftHallLength + rightHallLength - 3; // The largest room number
-            int min = save - startingNumber + 1; // The room count 
+            int largestNumber = startingNumber + leftHallLength + rightHallLength - 3;
+            int roomCount = largestNumber - startingNumber + 1;
 
-            bool check = false;
+            bool sawKeyNumber = false;
             int mysteryRoom = GameObject.Find("Player").GetComponent<KeyCard>().keyNumber;
 
             // Marks every number on this junction's placards as seen. If the key card's number is
             // among them, the whole seen table is cleared afterwards.
-            for (int i = 0; i < min; i++)
+            for (int i = 0; i < roomCount; i++)
             {
                 seenNumbers[startingNumber + i] = true;
                 if (startingNumber + i == mysteryRoom)
                 {
-                    check = true;
+                    sawKeyNumber = true;
                 }
             }
 
-            if (check == true)
+            if (sawKeyNumber == true)
             {
                 ResetSeenNumbers();
             }
@@ -178,9 +177,7 @@ public class newHallwayGen : MonoBehaviour {
 
                 referenceJunction = other.transform.gameObject;
 
-                GameObject testhall = BranchingHallway();
-
-                lastHallGenerated = testhall;
+                lastHallGenerated = BranchingHallway();
                 
 
             } else if (other.name == "JunctionChunk" || other.name == "JunctionChunk(Clone)")
@@ -194,9 +191,7 @@ public class newHallwayGen : MonoBehaviour {
 
                 referenceJunction = other.transform.gameObject;
 
-                GameObject testhall = BranchingHallway();
-
-                lastHallGenerated = testhall;
+                lastHallGenerated = BranchingHallway();
                 
             } else if (other.name == "JunctionChunkNaughty" || other.name == "JunctionChunkNaughty(Clone)")
             {
@@ -209,9 +204,7 @@ public class newHallwayGen : MonoBehaviour {
 
                 referenceJunction = other.transform.gameObject;
 
-                GameObject testhall = BranchingHallway();
-
-                lastHallGenerated = testhall;
+                lastHallGenerated = BranchingHallway();
 
             } else
             {
@@ -223,10 +216,8 @@ public class newHallwayGen : MonoBehaviour {
                 referenceJunction = other.transform.gameObject;
 
                 myEuler.y += 180;
-                GameObject testhall = InitialHallway();
+                lastHallGenerated = InitialHallway();
                 myEuler.y -= 180;
-
-                lastHallGenerated = testhall;
             }
 
             // Disabling the colliders stops OnTriggerStay from regenerating halls at this junction
