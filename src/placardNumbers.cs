@@ -125,83 +125,83 @@ public class placardNumbers : MonoBehaviour {
             activeFont = gloucFont;
         }
 
-        GameObject testNum;
+        GameObject fabChar;
         for (int i = 0; i < numString.Length; i++)
         {
             if (numString[i].ToString() == "<")
             {
-                testNum = activeFont[0];
+                fabChar = activeFont[0];
             }
             else if (numString[i].ToString() == ">")
             {
-                testNum = activeFont[1];
+                fabChar = activeFont[1];
 
             }
             else if (numString[i].ToString() == "0")
             {
-                testNum = activeFont[2];
+                fabChar = activeFont[2];
 
             }
             else if (numString[i].ToString() == "1")
             {
-                testNum = activeFont[3];
+                fabChar = activeFont[3];
 
             }
             else if (numString[i].ToString() == "2")
             {
-                testNum = activeFont[4];
+                fabChar = activeFont[4];
 
             }
             else if (numString[i].ToString() == "3")
             {
-                testNum = activeFont[5];
+                fabChar = activeFont[5];
 
             }
             else if (numString[i].ToString() == "4")
             {
-                testNum = activeFont[6];
+                fabChar = activeFont[6];
 
             }
             else if (numString[i].ToString() == "5")
             {
-                testNum = activeFont[7];
+                fabChar = activeFont[7];
 
             }
             else if (numString[i].ToString() == "6")
             {
-                testNum = activeFont[8];
+                fabChar = activeFont[8];
 
             }
             else if (numString[i].ToString() == "7")
             {
-                testNum = activeFont[9];
+                fabChar = activeFont[9];
 
             }
             else if (numString[i].ToString() == "8")
             {
-                testNum = activeFont[10];
+                fabChar = activeFont[10];
 
             }
             else if (numString[i].ToString() == "9")
             {
-                testNum = activeFont[11];
+                fabChar = activeFont[11];
 
             }
             else if (numString[i].ToString() == "-")
             {
-                testNum = activeFont[12];
+                fabChar = activeFont[12];
 
             }
             else
             {
                 // Unknown characters fall back to the regular dash model even when the comic font
                 // is active.
-                testNum = fabDash;
+                fabChar = fabDash;
                 Debug.Log("Invalid Character!");
             }
 
             
-            GameObject number = Instantiate(testNum) as GameObject;
+            GameObject number = Instantiate(fabChar) as GameObject;
             number.transform.parent = numberObject.transform;
             // Glyphs are laid out right to left: each one sits spacing further along negative x
             // than the one before.
